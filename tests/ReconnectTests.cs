@@ -1,0 +1,59 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Text;
+using Xunit;
+
+namespace KNmNoeajBD.Tests
+{
+    /// <summary>
+    /// Job 6: after the app server restarts, the call reconnects, logs in again and is retried
+    /// once; AS_Execute is never retried. Each case runs right after its own restart, since only
+    /// the first call on a dropped channel reports the time-out that sets off the reconnect.
+    /// </summary>
+    public class ReconnectTests
+    {
+        [Fact]
+        public void CallsAreRetriedOnANewLoggedInSession_ButExecuteIsNot()
+        {
+            using (StandIn standIn = new StandIn())
+            {
+                KNmNoeaj server = standIn.LogIn();
+                byte[] packet = Encoding.UTF8.GetBytes("reconexión");
+                int errorCount;
+                int recsOut;
+                object ownerData = null;
+                object param = DBNull.Value;
+                server.AS_ApplyUpdates("Reconexion", packet, 0, out errorCount, ref ownerData);
+
+                standIn.Restart(StandIn.Password);
+                Assert.Equal(packet, server.AS_GetRecords("Reconexion", -1, out recsOut, 0, null, ref param, ref ownerData));
+
+                standIn.Restart(StandIn.Password);
+                object dataOut;
+                string error;
+                Assert.Equal(0, server.EjecutarSQL(new object[] { "SELECT 1" }, out dataOut, out error));
+
+                standIn.Restart(StandIn.Password);
+                Assert.Throws<COMException>(() => server.AS_Execute("Reconexion", "UPDATE", ref param, ref ownerData));
+                server.Dispose();
+            }
+        }
+
+        [Fact]
+        public void AFailedLoginOnReconnectReachesTheClient()
+        {
+            using (StandIn standIn = new StandIn())
+            {
+                KNmNoeaj server = standIn.LogIn();
+                int recsOut;
+                object ownerData = null;
+                object param = DBNull.Value;
+
+                standIn.Restart("otra");
+                COMException ex = Assert.Throws<COMException>(() => server.AS_GetRecords("Reconexion", -1, out recsOut, 0, null, ref param, ref ownerData));
+                Assert.Equal("Usuario o clave no válidos", ex.Message);
+                server.Dispose();
+            }
+        }
+    }
+}
