@@ -35,9 +35,8 @@ namespace KNmNoeajBD
         private void InicializaServer()
         {
             Set_Appserver(g_valueA, g_valueB);
-            // A return value of 1 is treated as a failed login and raised as a COM error. The
-            // catch blocks in ProgramLogin return 0, so a login that loses its connection is not
-            // reported here and the retried call runs on the new channel.
+            // A return value of 1 is treated as a failed login and raised as a COM error. This
+            // includes a login that loses its connection or times out.
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new COMException(g_Txterror);
@@ -83,15 +82,11 @@ namespace KNmNoeajBD
                 else
                     return objAS;
             }
-            catch (TimeoutException)
+            catch (TimeoutException ex)
             {
+                // The server may already have applied the delta, so it is not sent again.
                 InicializaServer();
-                object objAS = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-
-                if (objAS == null)
-                    return DBNull.Value;
-                else
-                    return objAS;
+                throw new COMException(ex.GetType().FullName + ex.Message);
             }
             catch (Exception ex)
             { throw new COMException(ex.GetType().FullName + ex.Message); }
@@ -281,18 +276,17 @@ namespace KNmNoeajBD
             { throw new COMException(ex.Message); }
             catch (CommunicationException ex)
             {
-                // Connection failures are returned as 0 with the message in the error text rather
-                // than thrown. Because InicializaServer only rejects 1, this keeps a reconnect
-                // from failing at the login step.
+                // Connection failures are returned as a failed login, 1, with the message in the
+                // error text rather than thrown.
                 p_data_out = 0;
                 p_txtError = ex.Message;
-                return 0;
+                return 1;
             }
             catch (TimeoutException ex)
             {
                 p_data_out = 0;
                 p_txtError = ex.Message;
-                return 0;
+                return 1;
             }
             catch (Exception ex)
             { throw new COMException(ex.Message); }
@@ -447,16 +441,11 @@ namespace KNmNoeajBD
                 pDataOUT = parOUT;
                 return Salida;
             }
-            catch (TimeoutException)
+            catch (TimeoutException ex)
             {
-
+                // The server may already have run the statement, so it is not sent again.
                 InicializaServer();
-                object[] parIN = (object[])pDataIN;
-                object[] parOUT;
-
-                int Salida = com.EjecutarSQL(parIN, out parOUT, out pStError);
-                pDataOUT = parOUT;
-                return Salida;
+                throw new COMException(ex.GetType().FullName + "  " + ex.Message);
             }
             catch (Exception ex)
             { throw new COMException(ex.GetType().FullName + "  " + ex.Message); }

@@ -6,14 +6,15 @@ using Xunit;
 namespace KNmNoeajBD.Tests
 {
     /// <summary>
-    /// Job 6: after the app server restarts, the call reconnects, logs in again and is retried
-    /// once; AS_Execute is never retried. Each case runs right after its own restart, since only
-    /// the first call on a dropped channel reports the time-out that sets off the reconnect.
+    /// Job 6: after the app server restarts, a read reconnects, logs in again and is retried once;
+    /// AS_Execute is never retried, and a write that timed out is not sent again. Each case runs
+    /// right after its own restart, since only the first call on a dropped channel reports the
+    /// time-out that sets off the reconnect.
     /// </summary>
     public class ReconnectTests
     {
         [Fact]
-        public void CallsAreRetriedOnANewLoggedInSession_ButExecuteIsNot()
+        public void ReadsAreRetriedOnANewLoggedInSession_ButWritesAreNotSentAgain()
         {
             using (StandIn standIn = new StandIn())
             {
@@ -31,7 +32,12 @@ namespace KNmNoeajBD.Tests
                 standIn.Restart(StandIn.Password);
                 object dataOut;
                 string error;
+                Assert.Throws<COMException>(() => server.EjecutarSQL(new object[] { "SELECT 1" }, out dataOut, out error));
                 Assert.Equal(0, server.EjecutarSQL(new object[] { "SELECT 1" }, out dataOut, out error));
+
+                standIn.Restart(StandIn.Password);
+                Assert.Throws<COMException>(() => server.AS_ApplyUpdates("Reconexion", packet, 0, out errorCount, ref ownerData));
+                Assert.Equal(packet, server.AS_GetRecords("Reconexion", -1, out recsOut, 0, null, ref param, ref ownerData));
 
                 standIn.Restart(StandIn.Password);
                 Assert.Throws<COMException>(() => server.AS_Execute("Reconexion", "UPDATE", ref param, ref ownerData));
@@ -52,6 +58,15 @@ namespace KNmNoeajBD.Tests
                 standIn.Restart("otra");
                 COMException ex = Assert.Throws<COMException>(() => server.AS_GetRecords("Reconexion", -1, out recsOut, 0, null, ref param, ref ownerData));
                 Assert.Equal("Usuario o clave no válidos", ex.Message);
+                server.Dispose();
+
+                standIn.Restart(StandIn.Password);
+                server = standIn.LogIn();
+                standIn.Restart(StandIn.Password);
+                object dataOut;
+                string error;
+                Assert.Equal(1, server.ProgramLogin(new object[] { StandIn.User, StandIn.Password }, out dataOut, out error));
+                Assert.NotEqual("", error);
                 server.Dispose();
             }
         }
