@@ -47,8 +47,12 @@ namespace KNmNoeajBD
         {
             g_valueA = valueA;
             g_valueB = valueB;
-            // Each call replaces the channel and does not close the one before it. Only the
-            // channel held at Dispose time gets closed or aborted.
+            // The channel held before is aborted, not left open: after a lost connection Close
+            // could throw or wait for its time-out.
+            if (com != null)
+            {
+                ((IClientChannel)com).Abort();
+            }
             com = new ServiceWrapper<IKNmNoeajWCF>(valueA, valueB).Channel;
         }
 
