@@ -11,10 +11,10 @@ namespace KNmNoeajBD
     public interface IAppServerBridge
     {
         /// <summary>
-        /// Must be called before any other member. It takes the two values used to build the
-        /// service channel and keeps them for reconnecting.
+        /// Must be called before any other member. It takes the app server's host and port,
+        /// builds the service channel and keeps them for reconnecting.
         /// </summary>
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string host, string port);
         /// <summary>
         /// A return value of 1 means the login failed, and the error text holds the reason.
         /// </summary>

@@ -21,8 +21,8 @@ namespace KNmNoeajBD
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_host;
+        private string g_port;
         string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
 
         public KNmNoeaj() { }
@@ -34,7 +34,7 @@ namespace KNmNoeajBD
         /// </summary>
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_host, g_port);
             // A return value of 1 is treated as a failed login and raised as a COM error. This
             // includes a login that loses its connection or times out.
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
@@ -43,17 +43,17 @@ namespace KNmNoeajBD
             }
         }
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string host, string port)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_host = host;
+            g_port = port;
             // The channel held before is aborted, not left open: after a lost connection Close
             // could throw or wait for its time-out.
             if (com != null)
             {
                 ((IClientChannel)com).Abort();
             }
-            com = new ServiceWrapper<IKNmNoeajWCF>(valueA, valueB).Channel;
+            com = new ServiceWrapper<IKNmNoeajWCF>(host, port).Channel;
         }
 
         #region IApp SERVER

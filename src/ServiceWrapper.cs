@@ -3,8 +3,7 @@ using System.ServiceModel;
 namespace KactusDiscovery
 {
     /// <summary>
-    /// Builds a session channel to the app server for the contract T. The first value is the
-    /// server's host and the second its port; the service listens at
+    /// Builds a session channel for the contract T to the app server, which listens at
     /// net.tcp://host:port/ followed by the contract's name. Each wrapper has its own factory,
     /// because aborting a channel disposes the factory that made it.
     /// </summary>
@@ -12,10 +11,10 @@ namespace KactusDiscovery
     {
         public T Channel { get; private set; }
 
-        public ServiceWrapper(string valueA, string valueB)
+        public ServiceWrapper(string host, string port)
         {
             NetTcpBinding binding = new NetTcpBinding(SecurityMode.None);
-            EndpointAddress address = new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name);
+            EndpointAddress address = new EndpointAddress("net.tcp://" + host + ":" + port + "/" + typeof(T).Name);
             ChannelFactory<T> factory = new ChannelFactory<T>(binding, address);
             Channel = factory.CreateChannel();
         }
