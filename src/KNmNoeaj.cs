@@ -17,7 +17,7 @@ namespace KNmNoeajBD
 
     public class KNmNoeaj : IAppServerBridge, Midas.IAppServer, IDisposable
     {
-        IKNmNoeajWCF com;
+        IKNmNoeajWCF service;
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
@@ -49,11 +49,11 @@ namespace KNmNoeajBD
             g_port = port;
             // The channel held before is aborted, not left open: after a lost connection Close
             // could throw or wait for its time-out.
-            if (com != null)
+            if (service != null)
             {
-                ((IClientChannel)com).Abort();
+                ((IClientChannel)service).Abort();
             }
-            com = new ServiceWrapper<IKNmNoeajWCF>(host, port).Channel;
+            service = new ServiceWrapper<IKNmNoeajWCF>(host, port).Channel;
         }
 
         #region IApp SERVER
@@ -62,7 +62,7 @@ namespace KNmNoeajBD
         {
             try
             {
-                object objAS = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                object objAS = service.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
 
                 // A null result is turned into DBNull so the COM caller gets an empty variant it
                 // can test for.
@@ -79,7 +79,7 @@ namespace KNmNoeajBD
                 // Reconnects and retries exactly once. A second failure during the retry is not
                 // caught here and leaves the method as it is, not as a COMException.
                 InicializaServer();
-                object objAS = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                object objAS = service.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
 
                 if (objAS == null)
                     return DBNull.Value;
@@ -126,7 +126,7 @@ namespace KNmNoeajBD
 
             try
             {
-                object objAS = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref pParams, ref OwnerData);
+                object objAS = service.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref pParams, ref OwnerData);
                 // The caller's Params is always cleared to "" after a successful call. Values the
                 // server returns through the array do not reach the client.
                 Params = "";
@@ -138,14 +138,14 @@ namespace KNmNoeajBD
             catch (CommunicationException)
             {
                 InicializaServer();
-                object objAS = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref pParams, ref OwnerData);
+                object objAS = service.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref pParams, ref OwnerData);
                 Params = "";
                 return objAS;
             }
             catch (TimeoutException)
             {
                 InicializaServer();
-                object objAS = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref pParams, ref OwnerData);
+                object objAS = service.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref pParams, ref OwnerData);
                 Params = "";
                 return objAS;
             }
@@ -171,7 +171,7 @@ namespace KNmNoeajBD
             }
             try
             {
-                return com.AS_DataRequest(ProviderName, pData);
+                return service.AS_DataRequest(ProviderName, pData);
             }
             catch (FaultException ex)
             { throw new COMException(ex.Message); }
@@ -179,7 +179,7 @@ namespace KNmNoeajBD
             catch (CommunicationException)
             {
                 InicializaServer();
-                return com.AS_DataRequest(ProviderName, pData);
+                return service.AS_DataRequest(ProviderName, pData);
             }
             catch (TimeoutException ex)
             { throw new COMException(ex.GetType().FullName + Message); }
@@ -190,14 +190,14 @@ namespace KNmNoeajBD
         {
             try
             {
-                return com.AS_GetProviderNames();
+                return service.AS_GetProviderNames();
             }
             catch (FaultException ex)
             { throw new COMException(ex.Message); }
             catch (CommunicationException)
             {
                 InicializaServer();
-                return com.AS_GetProviderNames();
+                return service.AS_GetProviderNames();
             }
             catch (TimeoutException ex)
             { throw new COMException(ex.GetType().FullName + Message); }
@@ -208,14 +208,14 @@ namespace KNmNoeajBD
         {
             try
             {
-                return com.AS_GetParams(ProviderName, ref OwnerData);
+                return service.AS_GetParams(ProviderName, ref OwnerData);
             }
             catch (FaultException ex)
             { throw new COMException(ex.Message); }
             catch (CommunicationException)
             {
                 InicializaServer();
-                return com.AS_GetParams(ProviderName, ref OwnerData);
+                return service.AS_GetParams(ProviderName, ref OwnerData);
             }
             catch (TimeoutException ex)
             { throw new COMException(ex.GetType().FullName + Message); }
@@ -226,14 +226,14 @@ namespace KNmNoeajBD
         {
             try
             {
-                return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
+                return service.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
             catch (FaultException ex)
             { throw new COMException(ex.Message); }
             catch (CommunicationException)
             {
                 InicializaServer();
-                return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
+                return service.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
             catch (TimeoutException ex)
             { throw new COMException(ex.GetType().FullName + Message); }
@@ -246,7 +246,7 @@ namespace KNmNoeajBD
             {
                 // Commands are never retried after a lost connection, so a command that may
                 // already have run on the server is not sent twice.
-                com.AS_Execute(ProviderName, CommandText, ref Params, ref OwnerData);
+                service.AS_Execute(ProviderName, CommandText, ref Params, ref OwnerData);
             }
             catch (FaultException ex)
             { throw new COMException(ex.Message); }
@@ -271,7 +271,7 @@ namespace KNmNoeajBD
                 g_data_in = p_data_in;
                 object[] pDataIN = (object[])p_data_in;
                 object[] pDataOUT = null;
-                int resultado = com.ProgramLogin(pDataIN, out pDataOUT, out p_txtError);
+                int resultado = service.ProgramLogin(pDataIN, out pDataOUT, out p_txtError);
 
                 p_data_out = pDataOUT;
                 return resultado;
@@ -316,7 +316,7 @@ namespace KNmNoeajBD
             try
             {
                 object[] pOUT;
-                int resultado = com.Generic(pIN, out pOUT);
+                int resultado = service.Generic(pIN, out pOUT);
 
                 pDataOUT = pOUT;
 
@@ -336,7 +336,7 @@ namespace KNmNoeajBD
         {
             try
             {
-                return com.BuscarFechaServidor();
+                return service.BuscarFechaServidor();
             }
             catch (FaultException ex)
             { throw new COMException(ex.Message); }
@@ -352,7 +352,7 @@ namespace KNmNoeajBD
         {
             try
             {
-                com.ActualizarSalidas(pStCodProg);
+                service.ActualizarSalidas(pStCodProg);
             }
             catch (FaultException ex)
             { throw new COMException(ex.Message); }
@@ -371,7 +371,7 @@ namespace KNmNoeajBD
                 object[] pPrograma = (object[])pArrPrograma;
                 object[] Salida;
 
-                com.BuscarPathProgramaArreglo(pPrograma, pStParams, pStTipUsua, pStCodUsua, out Salida);
+                service.BuscarPathProgramaArreglo(pPrograma, pStParams, pStTipUsua, pStCodUsua, out Salida);
                 pDataOUT = Salida;
             }
             catch (FaultException ex)
@@ -390,7 +390,7 @@ namespace KNmNoeajBD
             {
                 object[] parIN = (object[])pDataIN;
 
-                int Salida = com.GenerarRMT(parIN);
+                int Salida = service.GenerarRMT(parIN);
                 return Salida;
             }
             catch (FaultException ex)
@@ -408,7 +408,7 @@ namespace KNmNoeajBD
             try
             {
                 object[] parIN = (object[])pDataIN;
-                com.AsignaEmpresa(parIN);
+                service.AsignaEmpresa(parIN);
             }
             catch (FaultException ex)
             { throw new COMException(ex.Message); }
@@ -428,7 +428,7 @@ namespace KNmNoeajBD
                 object[] parIN = (object[])pDataIN;
                 object[] parOUT;
 
-                int Salida = com.EjecutarSQL(parIN, out parOUT, out pStError);
+                int Salida = service.EjecutarSQL(parIN, out parOUT, out pStError);
                 pDataOUT = parOUT;
                 return Salida;
             }
@@ -441,7 +441,7 @@ namespace KNmNoeajBD
                 InicializaServer();
                 object[] parIN = (object[])pDataIN;
                 object[] parOUT;
-                int Salida = com.EjecutarSQL(parIN, out parOUT, out pStError);
+                int Salida = service.EjecutarSQL(parIN, out parOUT, out pStError);
                 pDataOUT = parOUT;
                 return Salida;
             }
@@ -469,15 +469,15 @@ namespace KNmNoeajBD
         /// </summary>
         public void Dispose()
         {
-            if (com != null)
+            if (service != null)
             {
-                if (((IClientChannel)com).State == System.ServiceModel.CommunicationState.Faulted)
+                if (((IClientChannel)service).State == System.ServiceModel.CommunicationState.Faulted)
                 {
-                    ((IClientChannel)com).Abort();
+                    ((IClientChannel)service).Abort();
                 }
                 else
                 {
-                    ((IClientChannel)com).Close();
+                    ((IClientChannel)service).Close();
                 }
             }
         }
