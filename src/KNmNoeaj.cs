@@ -23,7 +23,7 @@ namespace KNmNoeajBD
         private string g_Txterror;
         private string g_host;
         private string g_port;
-        string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
+        string InactivityMessage = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
 
         public KNmNoeaj() { }
 
@@ -182,7 +182,7 @@ namespace KNmNoeajBD
                 return service.AS_DataRequest(ProviderName, pData);
             }
             catch (TimeoutException ex)
-            { throw new COMException(ex.GetType().FullName + Message); }
+            { throw new COMException(ex.GetType().FullName + InactivityMessage); }
             catch (Exception ex)
             { throw new COMException(ex.GetType().FullName + ex.Message); }
         }
@@ -200,7 +200,7 @@ namespace KNmNoeajBD
                 return service.AS_GetProviderNames();
             }
             catch (TimeoutException ex)
-            { throw new COMException(ex.GetType().FullName + Message); }
+            { throw new COMException(ex.GetType().FullName + InactivityMessage); }
             catch (Exception ex)
             { throw new COMException(ex.GetType().FullName + ex.Message); }
         }
@@ -218,7 +218,7 @@ namespace KNmNoeajBD
                 return service.AS_GetParams(ProviderName, ref OwnerData);
             }
             catch (TimeoutException ex)
-            { throw new COMException(ex.GetType().FullName + Message); }
+            { throw new COMException(ex.GetType().FullName + InactivityMessage); }
             catch (Exception ex)
             { throw new COMException(ex.GetType().FullName + ex.Message); }
         }
@@ -236,7 +236,7 @@ namespace KNmNoeajBD
                 return service.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
             catch (TimeoutException ex)
-            { throw new COMException(ex.GetType().FullName + Message); }
+            { throw new COMException(ex.GetType().FullName + InactivityMessage); }
             catch (Exception ex)
             { throw new COMException(ex.GetType().FullName + ex.Message); }
         }
@@ -253,7 +253,7 @@ namespace KNmNoeajBD
             catch (CommunicationException ex)
             { throw new COMException(ex.Message); }
             catch (TimeoutException ex)
-            { throw new COMException(ex.GetType().FullName + Message); }
+            { throw new COMException(ex.GetType().FullName + InactivityMessage); }
             catch (Exception ex)
             { throw new COMException(ex.GetType().FullName + ex.Message); }
         }
@@ -325,9 +325,9 @@ namespace KNmNoeajBD
             catch (FaultException ex)
             { throw new COMException(ex.Message); }
             catch (CommunicationException ex)
-            { throw new COMException(ex.GetType().FullName + Message); }
+            { throw new COMException(ex.GetType().FullName + InactivityMessage); }
             catch (TimeoutException ex)
-            { throw new COMException(ex.GetType().FullName + Message); }
+            { throw new COMException(ex.GetType().FullName + InactivityMessage); }
             catch (Exception ex)
             { throw new COMException(ex.GetType().FullName + ex.Message); }
         }
@@ -341,9 +341,9 @@ namespace KNmNoeajBD
             catch (FaultException ex)
             { throw new COMException(ex.Message); }
             catch (CommunicationException ex)
-            { throw new COMException(ex.GetType().FullName + "  " + Message); }
+            { throw new COMException(ex.GetType().FullName + "  " + InactivityMessage); }
             catch (TimeoutException ex)
-            { throw new COMException(ex.GetType().FullName + "  " + Message); }
+            { throw new COMException(ex.GetType().FullName + "  " + InactivityMessage); }
             catch (Exception ex)
             { throw new COMException(ex.GetType().FullName + "  " + ex.Message); }
         }
@@ -357,9 +357,9 @@ namespace KNmNoeajBD
             catch (FaultException ex)
             { throw new COMException(ex.Message); }
             catch (CommunicationException ex)
-            { throw new COMException(ex.GetType().FullName + "  " + Message); }
+            { throw new COMException(ex.GetType().FullName + "  " + InactivityMessage); }
             catch (TimeoutException ex)
-            { throw new COMException(ex.GetType().FullName + "  " + Message); }
+            { throw new COMException(ex.GetType().FullName + "  " + InactivityMessage); }
             catch (Exception ex)
             { throw new COMException(ex.GetType().FullName + "  " + ex.Message); }
         }
@@ -377,9 +377,9 @@ namespace KNmNoeajBD
             catch (FaultException ex)
             { throw new COMException(ex.Message); }
             catch (CommunicationException ex)
-            { throw new COMException(ex.GetType().FullName + "  " + Message); }
+            { throw new COMException(ex.GetType().FullName + "  " + InactivityMessage); }
             catch (TimeoutException ex)
-            { throw new COMException(ex.GetType().FullName + "  " + Message); }
+            { throw new COMException(ex.GetType().FullName + "  " + InactivityMessage); }
             catch (Exception ex)
             { throw new COMException(ex.GetType().FullName + "  " + ex.Message); }
         }
@@ -396,9 +396,9 @@ namespace KNmNoeajBD
             catch (FaultException ex)
             { throw new COMException(ex.Message); }
             catch (CommunicationException ex)
-            { throw new COMException(ex.GetType().FullName + "  " + Message); }
+            { throw new COMException(ex.GetType().FullName + "  " + InactivityMessage); }
             catch (TimeoutException ex)
-            { throw new COMException(ex.GetType().FullName + "  " + Message); }
+            { throw new COMException(ex.GetType().FullName + "  " + InactivityMessage); }
             catch (Exception ex)
             { throw new COMException(ex.GetType().FullName + "  " + ex.Message); }
         }
@@ -413,9 +413,9 @@ namespace KNmNoeajBD
             catch (FaultException ex)
             { throw new COMException(ex.Message); }
             catch (CommunicationException ex)
-            { throw new COMException(ex.GetType().FullName + "  " + Message); }
+            { throw new COMException(ex.GetType().FullName + "  " + InactivityMessage); }
             catch (TimeoutException ex)
-            { throw new COMException(ex.GetType().FullName + "  " + Message); }
+            { throw new COMException(ex.GetType().FullName + "  " + InactivityMessage); }
             catch (Exception ex)
             { throw new COMException(ex.GetType().FullName + "  " + ex.Message); }
 
