@@ -389,9 +389,7 @@ namespace KNmNoeajBD
             try
             {
                 object[] parIN = (object[])pDataIN;
-
-                int Salida = service.GenerarRMT(parIN);
-                return Salida;
+                return service.GenerarRMT(parIN);
             }
             catch (FaultException ex)
             { throw new COMException(ex.Message); }
