@@ -56,8 +56,8 @@ namespace KNmNoeajBD
             service = new ServiceWrapper<IKNmNoeajWCF>(host, port).Channel;
         }
 
-        #region IApp SERVER
-        //method is use to insert, update and delete
+        #region IAppServer
+        //method is used to insert, update and delete
         public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
         {
             try
