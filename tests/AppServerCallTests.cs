@@ -4,7 +4,7 @@ using Xunit;
 namespace KNmNoeajBD.Tests
 {
     /// <summary>
-    /// Job 5: the app server's own calls.
+    /// The app server's own calls.
     /// </summary>
     public class AppServerCallTests : IClassFixture<StandIn>
     {

@@ -5,7 +5,7 @@ using Xunit;
 namespace KNmNoeajBD.Tests
 {
     /// <summary>
-    /// Jobs 1, 2 and 7: connecting, logging in, closing, and server errors as COM errors.
+    /// Connecting, logging in, closing, and server errors as COM errors.
     /// </summary>
     public class ConnectionTests : IClassFixture<StandIn>
     {

@@ -5,7 +5,7 @@ using Xunit;
 namespace KNmNoeajBD.Tests
 {
     /// <summary>
-    /// Jobs 3 and 4: reading and writing through the Midas provider calls.
+    /// Reading and writing through the Midas provider calls.
     /// </summary>
     public class ProviderTests : IClassFixture<StandIn>
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace KNmNoeajBD.Tests
 {
     /// <summary>
-    /// Job 6: after the app server restarts, a read reconnects, logs in again and is retried once;
+    /// After the app server restarts, a read reconnects, logs in again and is retried once;
     /// AS_Execute is never retried, and a write that timed out is not sent again. Each case runs
     /// right after its own restart, since only the first call on a dropped channel reports the
     /// time-out that sets off the reconnect.
